@@ -585,9 +585,9 @@ namespace CaldaNia
             {
                 dir = 1;
             }
-            // Mathf.Clamp with a negative max returns that max. For downward directions the result
-            // is pinned to the negative end value.
-            v = Mathf.Clamp(v, 0, (containerSize -viewSize) * dir);
+            // The end is negative for FromBottom and FromLeft, so the bounds are ordered first.
+            float end = (containerSize -viewSize) * dir;
+            v = Mathf.Clamp(v, Mathf.Min(0, end), Mathf.Max(0, end));
             if (containerSize <= viewSize) //如果内容尺寸还未超过容器尺寸，说明还不能滑动
                 v = 0;
             if (Axis == RectTransform.Axis.Horizontal)
@@ -635,8 +635,6 @@ namespace CaldaNia
             {
                 return;
             }
-            // The guard checks the current SrcPrefab. A null srcPrefab argument passes it, then
-            // leaves SrcPrefab null for the delayed rebuild.
             _scroll.SetScrollEnable(false);
             
             var childRs = _container.GetComponentsInTopChildren<Refers>(true);
@@ -647,7 +645,11 @@ namespace CaldaNia
             
             PoolManager.RemoveData(_prefabKey);
 
-            SrcPrefab = srcPrefab;
+            // Without a new prefab the current one stays.
+            if (null != srcPrefab)
+            {
+                SrcPrefab = srcPrefab;
+            }
             Direction = dir;
             LineCount = lineCount;
             Gap = gap;

@@ -282,7 +282,7 @@ namespace CaldaNia
                     }
                 case ItemType.Weapon: return Config.Weapon.Instance[item.TemplateId].Transferable;
                 case ItemType.Armor: return Config.Armor.Instance[item.TemplateId].Transferable;
-                case ItemType.Carrier: return Config.Accessory.Instance[item.TemplateId].Transferable;
+                case ItemType.Carrier: return Config.Carrier.Instance[item.TemplateId].Transferable;
                 case ItemType.Clothing: return Config.Clothing.Instance[item.TemplateId].Transferable;
                 default: return true;
             }
@@ -492,7 +492,7 @@ namespace CaldaNia
             };
             MyTools.Log("03");
             popWindow.OnCancelClick = onCancel;
-            popWindow.OnCancelClick = () =>
+            popWindow.OnCancelClick += () =>
             {
                 if (hasMask)
                 {

@@ -18,11 +18,11 @@ namespace CaldaNia
     internal class MyTools
     {
         /// <summary>
-        /// The body is empty, so every Log overload ends here with its output discarded. Arguments
-        /// are still evaluated.
+        /// Every Log overload ends here, and the line goes to the engine's log.
         /// </summary>
         public static void Log(string str)
         {
+            Debug.Log(str);
         }
 
         /// <summary>
@@ -433,21 +433,33 @@ namespace CaldaNia
             System.Collections.Generic.Stack<int> stack = new System.Collections.Generic.Stack<int>(); //stack for all 划分的区间的左右标
             int left = 0;// 0~container.Length-1
             int right = container.Length - 1;
-            Swap(ref container[(left + right) / 2], ref container[right]);
 
             stack.Push(left);
             stack.Push(right);
             while (stack.Count > 0)
             {
-                var i = stack.Pop();
                 var j = stack.Pop();
+                var i = stack.Pop();
+                if (i >= j)
+                {
+                    continue;
+                }
+                // The middle element is the pivot, kept at j while the others are split around it.
+                Swap(ref container[(i + j) / 2], ref container[j]);
+                int border = i;
                 for (int searcher = i; searcher < j; searcher++)
                 {
                     if (compare(container[searcher], container[j]))
                     {
-                        Swap(ref container[searcher], ref container[j]);
+                        Swap(ref container[searcher], ref container[border]);
+                        border++;
                     }
                 }
+                Swap(ref container[border], ref container[j]);
+                stack.Push(i);
+                stack.Push(border - 1);
+                stack.Push(border + 1);
+                stack.Push(j);
             }
         }
         static void Swap<T>(ref T left, ref T right)
