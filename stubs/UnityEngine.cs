@@ -21,6 +21,11 @@ namespace UnityEngine
             return !ReferenceEquals(obj, null);
         }
 
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
         }
@@ -129,7 +134,7 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = new Transform { gameObject = this };
+            transform = new Transform { gameObject_ = this };
             components_.Add(transform);
             SceneManager.objects.Add(this);
         }
@@ -178,7 +183,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             var component = (Component)Activator.CreateInstance(type, true);
-            component.gameObject = this;
+            component.gameObject_ = this;
             if (component is Transform replacement)
             {
                 // A RectTransform takes the Transform's place, with its parent and children.
@@ -256,8 +261,10 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
+        internal GameObject gameObject_;
+
+        public GameObject gameObject { get { return gameObject_; } }
+        public Transform transform { get { return gameObject_.transform; } }
 
         public override string name
         {
