@@ -61,9 +61,7 @@ namespace UnityEngine.UI
         public enum Type
         {
             Simple,
-            Sliced,
-            Tiled,
-            Filled
+            Sliced
         }
 
         public Sprite sprite;
@@ -85,10 +83,8 @@ namespace UnityEngine.UI
     {
         public enum Transition
         {
-            None,
             ColorTint,
-            SpriteSwap,
-            Animation
+            SpriteSwap
         }
 
         public Transition transition = Transition.ColorTint;
@@ -201,15 +197,12 @@ namespace UnityEngine.UI
         public enum ScaleMode
         {
             ConstantPixelSize,
-            ScaleWithScreenSize,
-            ConstantPhysicalSize
+            ScaleWithScreenSize
         }
 
         public enum ScreenMatchMode
         {
-            MatchWidthOrHeight,
-            Expand,
-            Shrink
+            MatchWidthOrHeight
         }
 
         public ScaleMode uiScaleMode;
