@@ -33,8 +33,8 @@ namespace CaldaNia
             if (isOn)
             {
                 // In single-choice mode, the earlier selection is cleared before the new one is
-                // recorded.
-                if (this.onlyOne && this.curToggle != null)
+                // recorded, unless the same switch is selected again.
+                if (this.onlyOne && this.curToggle != null && this.curToggle != aToggle)
                 {
                     this.curToggle.isOn = false;
                 }
@@ -56,7 +56,7 @@ namespace CaldaNia
                 {
                     this.onToggles.Add(aToggle);
                 }
-                else
+                else if (!isOn)
                 {
                     this.onToggles.Remove(aToggle);
                 }

@@ -50,9 +50,11 @@ namespace CaldaNia
 
         public static bool InitResource()
         {
-            // The counter and both caches are reset so a second call starts clean. Without the
-            // Clear calls the callbacks would throw on the Add of a key that is already present.
+            // The counter, the ready flag and both caches are reset so a second call starts clean.
+            // Without the Clear calls the callbacks would throw on the Add of a key that is already
+            // present.
             loadedCnt_ = 0;
+            isSrcLoaded_ = false;
             loadedSprites_.Clear();
             loadedTextures_.Clear();
             PrepareMaterial();
@@ -217,11 +219,12 @@ namespace CaldaNia
             outAnimation.easeType = DG.Tweening.Ease.Linear;
 
             // Both tweens drive the inner MainWindow rect rather than their own holder objects.
-            // Because they are relative "from" moves, MainWindow eases from 1500 units above, or
-            // below, to wherever it sits when the tween plays.
+            // Both are relative moves: MainWindow eases in from 1500 units above to wherever it
+            // sits when the tween plays, and out from there to 1500 units below.
             outAnimation.targetIsSelf = inAnimation.targetIsSelf = false;
             outAnimation.isRelative = inAnimation.isRelative = true;
-            outAnimation.isFrom = inAnimation.isFrom = true;
+            inAnimation.isFrom = true;
+            outAnimation.isFrom = false;
             outAnimation.isValid = inAnimation.isValid = true;
             outAnimation.target = inAnimation.target = mainRect;
             outAnimation.targetGO = inAnimation.targetGO = mainWindow;

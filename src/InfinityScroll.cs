@@ -198,6 +198,7 @@ namespace CaldaNia
         Vector2 _cellSize = Vector2.zero; 
         [NonSerialized] [HideInInspector] public bool InitSuccess = false; //滑动组件是否完成初始化
         bool _refreshAll = false; //是否刷新所有元素
+        bool _styleUpdatePending = false; //风格改变时未激活，激活后再重建
         private string _prefabKey; //Pool组件中原型资源的key
 
         [SerializeField] [ReadOnly]
@@ -224,6 +225,14 @@ namespace CaldaNia
             _pageCount = Mathf.CeilToInt((viewSize - PaddingSize) / (Size + GapSize) + 2) * LineCount;
         }
         
+        void OnEnable()
+        {
+            if (_styleUpdatePending)
+            {
+                SingletonObject.getInstance<YieldHelper>().StartYield(DelayUpdateStyle());
+            }
+        }
+
         void OnDisable()
         {
             if (null != OnItemHide)
@@ -660,11 +669,12 @@ namespace CaldaNia
         
         IEnumerator DelayUpdateStyle()
         {
+            _styleUpdatePending = !this.gameObject.activeSelf;
             if (this.gameObject.activeSelf)
             {
                 // Waits until layout has applied the new direction and prefab size before page
-                // count and positions are recomputed. If the object is inactive, nothing is
-                // rebuilt.
+                // count and positions are recomputed. If the object is inactive, it is rebuilt
+                // in OnEnable.
                 yield return new WaitForEndOfFrame();
                 
                 InitPageCount();

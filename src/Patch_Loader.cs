@@ -132,9 +132,9 @@ namespace CaldaNia
             // 调整间距以适配新按钮
             var group = layerGroupRect.GetComponent<HorizontalLayoutGroup>();
             group.spacing = 10f;
-            var buttonGroup = layerGroupRect.GetChild(2);
-            // The third child of the group is hidden, which frees room for the new button together
-            // with the smaller spacing.
+            var buttonGroup = layerGroupRect.GetChild(layerGroupRect.Find("Steward") != null ? 3 : 2);
+            // The third child of the group, not counting a Steward button already added first, is
+            // hidden, which frees room for the new button together with the smaller spacing.
             if (buttonGroup != null && buttonGroup.gameObject.activeSelf)
             {
                 MyTools.Log("Object status:" + buttonGroup.name);

@@ -388,7 +388,7 @@ namespace CaldaNia
             {
                 // name is skipped because a component's name is its GameObject's name, and setting
                 // it would rename the destination.
-                if (!prop.CanWrite || !prop.CanWrite || prop.Name == "name") continue;
+                if (!prop.CanRead || !prop.CanWrite || prop.Name == "name") continue;
                 prop.SetValue(dst, prop.GetValue(original, null), null);
 
             }
@@ -412,7 +412,7 @@ namespace CaldaNia
             var properties = type.GetProperties();
             foreach (var prop in properties)
             {
-                if (!prop.CanWrite || !prop.CanWrite || prop.Name == "name") continue;
+                if (!dst || !prop.CanRead || !prop.CanWrite || prop.Name == "name") continue;
                 prop.SetValue(dst, prop.GetValue(original, null), null);
 
             }

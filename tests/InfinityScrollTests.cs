@@ -146,6 +146,13 @@ namespace Tests
             Assert.Equal(10, ActiveCells(list).Length);
             // Index 3 is the second cell of the second column.
             Assert.Equal(new Vector2(20 + 105, -(20 + 85)), list.GetActiveCell(3).GetComponent<RectTransform>().anchoredPosition);
+
+            // A list restyled while inactive is laid out anew once it is active again.
+            list.gameObject.SetActive(false);
+            list.UpdateStyle(InfinityScroll.ScrollDirection.FromTop, 1, new Vector2(10, 10), new Vector2(10, 10));
+            list.gameObject.SetActive(true);
+            Assert.True(list.ScrollEnable);
+            Assert.Equal(new Vector2(10, -(10 + 90)), list.GetActiveCell(1).GetComponent<RectTransform>().anchoredPosition);
         }
     }
 }

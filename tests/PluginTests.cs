@@ -56,6 +56,7 @@ namespace Tests
             BarAwake.Invoke(bar.GetComponent<UI_ResourceBar>(), null);
             Assert.Single(group.Cast<Transform>(), child => child.name == "Steward");
             Assert.Equal(tipText, tip.PresetParam);
+            Assert.True(group.Find("ResourceDetail").gameObject.activeSelf);
 
             Click(steward.GetComponent<CButton>());
             Assert.True(TestUI.GetTestUI().View.gameObject.activeInHierarchy);

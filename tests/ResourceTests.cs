@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using CaldaNia;
+using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -68,6 +69,9 @@ namespace Tests
             GameObject window = BaseResource.PopWindow();
             Assert.False(window.activeSelf);
             Assert.Equal(new Vector2(1200, 720), window.transform.Find("MainWindow").GetComponent<RectTransform>().sizeDelta);
+            // The window comes in from its offset, and goes out to it.
+            Assert.True(window.transform.Find("animIn").GetComponent<DOTweenAnimation>().isFrom);
+            Assert.False(window.transform.Find("animOut").GetComponent<DOTweenAnimation>().isFrom);
 
             var button = BaseResource.GetNormalButton("ok").GetComponent<Refers>();
             Assert.Equal("sp_newgame_anniu_2_0", button.CGet<Image>("btnImg").sprite.name);

@@ -81,6 +81,11 @@ namespace Tests
             Assert.Equal(new[] { false, true, false }, toggles.Select(t => t.isOn));
             Assert.Equal(new[] { (null, toggles[0]), (toggles[0], toggles[1]) }, calls);
             Assert.Empty(group.onToggles);
+
+            // The current switch clicked off and then on again stays on.
+            Click(toggles[1]);
+            Click(toggles[1]);
+            Assert.True(toggles[1].isOn);
         }
 
         [Fact]
