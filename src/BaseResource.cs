@@ -18,9 +18,9 @@ namespace CaldaNia
         //---------------------------------------------UI---------------------------------------------//
 
         public static GameObject settlement = null;
-        public static GameObject scroolView = null;
+        public static GameObject scrollView = null;
         public static GameObject optionView = null;
-        static GameObject verticalCcrollBar = null;
+        static GameObject verticalScrollBar = null;
         static GameObject textObj = null;
         static GameObject sliderBar = null;
 
@@ -40,7 +40,7 @@ namespace CaldaNia
             {
                 if (obj.name == "UI_SettlementInformation") settlement = obj;
                 else if (obj.name == "UI_ModPanel") optionView = obj;
-                else scroolView = MyTools.GetChild(obj, "SelectBookScroll").gameObject;
+                else scrollView = MyTools.GetChild(obj, "SelectBookScroll").gameObject;
             }
             string resPath = "RemakeResources/Prefab/Views/Reading/UI_Reading";
             ResLoader.Load<GameObject>(resPath, OnPrefabLoaded);
@@ -238,13 +238,13 @@ namespace CaldaNia
 
         public static GameObject GetScrollBar()
         {
-            if (verticalCcrollBar == null)
+            if (verticalScrollBar == null)
             {
                 // The template is found once and cached. optionView must already have loaded,
                 // otherwise this throws. Each call returns a fresh copy.
-                verticalCcrollBar = MyTools.GetChild(optionView.transform, "VerticalScrollbar").gameObject;
+                verticalScrollBar = MyTools.GetChild(optionView.transform, "VerticalScrollbar").gameObject;
             }
-            return GameObject.Instantiate(verticalCcrollBar);
+            return GameObject.Instantiate(verticalScrollBar);
         }
 
         public static GameObject GetTextObj()
@@ -404,8 +404,8 @@ namespace CaldaNia
             {
                 MyTools.Log("empty font");
                 // The font is taken from the first TextMeshProUGUI found under the cached scroll
-                // view and kept for all later calls. scroolView must already have loaded.
-                font_ = scroolView.GetComponentInChildren<TextMeshProUGUI>().font;
+                // view and kept for all later calls. scrollView must already have loaded.
+                font_ = scrollView.GetComponentInChildren<TextMeshProUGUI>().font;
             }
             return font_;
         }
