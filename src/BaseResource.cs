@@ -287,33 +287,33 @@ namespace CaldaNia
         public static GameObject GetShowItem(string name = "newShowItem")
         {
             GameObject wrap = new GameObject(name);
-            RectTransform rectTransform_std = wrap.AddComponent<RectTransform>();
+            RectTransform selfRect = wrap.AddComponent<RectTransform>();
             Refers refers = wrap.AddComponent<Refers>();
-            refers.AddMono(rectTransform_std, "self");
-            Image toggleBGImg = wrap.AddComponent<Image>();
-            refers.AddMono(toggleBGImg, "itemImg");
-            toggleBGImg.name = "Label";
-            toggleBGImg.sprite = GetSprite("dataItemBG");
-            toggleBGImg.enabled = true;
-            toggleBGImg.raycastTarget = false;
+            refers.AddMono(selfRect, "self");
+            Image itemImg = wrap.AddComponent<Image>();
+            refers.AddMono(itemImg, "itemImg");
+            itemImg.name = "Label";
+            itemImg.sprite = GetSprite("dataItemBG");
+            itemImg.enabled = true;
+            itemImg.raycastTarget = false;
             GameObject textObj = GetTextObj();
             textObj.name = "textLabel";
-            RectTransform rectTransform_text = textObj.GetComponent<RectTransform>();
+            RectTransform textRect = textObj.GetComponent<RectTransform>();
             // The parent is set without worldPositionStays = false, unlike in GetButton. The
             // copied text keeps its world placement, which is why it is re-anchored just below.
-            rectTransform_text.SetParent(refers.CGet<RectTransform>("self"));
-            (rectTransform_text.anchorMin,
-            rectTransform_text.anchorMax) =
+            textRect.SetParent(refers.CGet<RectTransform>("self"));
+            (textRect.anchorMin,
+            textRect.anchorMax) =
                 (new Vector2(0.5f, 0.5f),
                  new Vector2(0.5f, 0.5f));
-            Extentions.SetPivot(rectTransform_text, new Vector2(0.5f, 0.5f));
+            Extentions.SetPivot(textRect, new Vector2(0.5f, 0.5f));
 
-            refers.AddMono(rectTransform_text, "textRect");
+            refers.AddMono(textRect, "textRect");
 
-            TextMeshProUGUI textMeshProUGUI_state = textObj.GetComponent<TextMeshProUGUI>();
-            textMeshProUGUI_state.alignment = TextAlignmentOptions.Center; // 514
-            textMeshProUGUI_state.text = name;
-            refers.AddMono(textMeshProUGUI_state, "textLabel");
+            TextMeshProUGUI label = textObj.GetComponent<TextMeshProUGUI>();
+            label.alignment = TextAlignmentOptions.Center;
+            label.text = name;
+            refers.AddMono(label, "textLabel");
             // AddImg registers the entries "highLightedRect" and "highLightedImg". It assigns no
             // sprite, and the object starts inactive.
             AddImg(wrap, "highLighted", false, ref refers);
@@ -323,49 +323,49 @@ namespace CaldaNia
         public static GameObject GetButton(string name = "newButton")
         {
             GameObject wrap = new GameObject(name);
-            RectTransform rectTransform_std = wrap.AddComponent<RectTransform>();
+            RectTransform selfRect = wrap.AddComponent<RectTransform>();
             Refers refers = wrap.AddComponent<Refers>();
-            refers.AddMono(rectTransform_std, "self");
-            Image toggleBGImg = wrap.AddComponent<Image>();
-            refers.AddMono(toggleBGImg, "btnImg");
+            refers.AddMono(selfRect, "self");
+            Image btnImg = wrap.AddComponent<Image>();
+            refers.AddMono(btnImg, "btnImg");
             GameObject textObj = GetTextObj();
             textObj.name = "textLabel";
-            RectTransform rectTransform_text = textObj.GetComponent<RectTransform>();
-            refers.AddMono(rectTransform_text, "textRect");
+            RectTransform textRect = textObj.GetComponent<RectTransform>();
+            refers.AddMono(textRect, "textRect");
 
             // The parent is set with worldPositionStays = false, so the template's local layout is
             // kept under the new parent.
-            rectTransform_text.SetParent(rectTransform_std, false);
-            (rectTransform_text.anchorMin,
-            rectTransform_text.anchorMax,
-            rectTransform_text.pivot) =
+            textRect.SetParent(selfRect, false);
+            (textRect.anchorMin,
+            textRect.anchorMax,
+            textRect.pivot) =
                 (new Vector2(0.5f, 0.5f),
                  new Vector2(0.5f, 0.5f),
                  new Vector2(0.5f, 0.5f));
             //被扩展的text组件的参数不太合理，在加入到toggle后位置不对，需要修改一下。组件基本属性可以用了
-            TextMeshProUGUI textMeshProUGUI_state = textObj.GetComponent<TextMeshProUGUI>();
-            textMeshProUGUI_state.text = "TEXT";
-            textMeshProUGUI_state.horizontalAlignment = HorizontalAlignmentOptions.Center;
-            textMeshProUGUI_state.verticalAlignment = VerticalAlignmentOptions.Middle;
-            refers.AddMono(textMeshProUGUI_state, "textLabel");
+            TextMeshProUGUI label = textObj.GetComponent<TextMeshProUGUI>();
+            label.text = "TEXT";
+            label.horizontalAlignment = HorizontalAlignmentOptions.Center;
+            label.verticalAlignment = VerticalAlignmentOptions.Middle;
+            refers.AddMono(label, "textLabel");
 
-            AButton aButton_state = wrap.AddComponent<AButton>();
-            refers.AddMono(aButton_state, "button");
+            AButton aButton = wrap.AddComponent<AButton>();
+            refers.AddMono(aButton, "button");
             // SpriteSwap only takes effect once a caller fills in the spriteState, as
             // GetNormalButton does.
-            aButton_state.transition = Selectable.Transition.SpriteSwap;
-            aButton_state.targetGraphic = toggleBGImg;
+            aButton.transition = Selectable.Transition.SpriteSwap;
+            aButton.targetGraphic = btnImg;
             return wrap;
         }
 
         public static GameObject GetToggle(string name = "newToggle")
         {
             GameObject wrap = new GameObject(name);
-            RectTransform rectTransform_std = wrap.AddComponent<RectTransform>();
+            RectTransform selfRect = wrap.AddComponent<RectTransform>();
             Refers refers = wrap.AddComponent<Refers>();
-            refers.AddMono(rectTransform_std, "self");
-            AToggle toggle_std = wrap.AddComponent<AToggle>();
-            refers.AddMono(toggle_std, "toggle");
+            refers.AddMono(selfRect, "self");
+            AToggle toggle = wrap.AddComponent<AToggle>();
+            refers.AddMono(toggle, "toggle");
             Image toggleBGImg = wrap.AddComponent<Image>();
             refers.AddMono(toggleBGImg, "toggleImg");
             toggleBGImg.type = Image.Type.Sliced;
@@ -373,25 +373,25 @@ namespace CaldaNia
             AddImg(wrap, "highLight", false, ref refers);
             // AddImg stores the image under the name plus "Img". The key read here must match the
             // name passed on the line above.
-            toggle_std.highLight = refers.CGet<Image>("highLightImg");
+            toggle.highLight = refers.CGet<Image>("highLightImg");
             GameObject textObj = GetTextObj();
             textObj.name = "textLabel";
-            RectTransform rectTransform_text = textObj.GetComponent<RectTransform>();
-            refers.AddMono(rectTransform_text, "textRect");
+            RectTransform textRect = textObj.GetComponent<RectTransform>();
+            refers.AddMono(textRect, "textRect");
 
             // The label goes under the toggle's own transform, because the background Image sits
             // on the same object as the toggle.
-            rectTransform_text.SetParent(refers.CGet<Image>("toggleImg").transform, false);
-            (rectTransform_text.anchorMin,
-            rectTransform_text.anchorMax) =
+            textRect.SetParent(refers.CGet<Image>("toggleImg").transform, false);
+            (textRect.anchorMin,
+            textRect.anchorMax) =
                 (new Vector2(0.5f, 0.5f),
                  new Vector2(0.5f, 0.5f));
-            Extentions.SetPivot(rectTransform_text, new Vector2(0.5f, 0.5f));
+            Extentions.SetPivot(textRect, new Vector2(0.5f, 0.5f));
             //确认不能修改，被扩展的text组件的参数不太合理，在加入到toggle后位置不对，需要修改一下。组件基本属性可以用了
-            TextMeshProUGUI textMeshProUGUI_state = textObj.GetComponent<TextMeshProUGUI>();
-            textMeshProUGUI_state.text = name;
-            textMeshProUGUI_state.alignment = TextAlignmentOptions.Center; // 514
-            refers.AddMono(textMeshProUGUI_state, "textLabel");
+            TextMeshProUGUI label = textObj.GetComponent<TextMeshProUGUI>();
+            label.text = name;
+            label.alignment = TextAlignmentOptions.Center;
+            refers.AddMono(label, "textLabel");
             refers.CGet<Image>("toggleImg").raycastTarget = true;
             MyTools.Log("toggle created");
 
