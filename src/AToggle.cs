@@ -9,7 +9,7 @@ namespace CaldaNia
     {
         public int sub;
         public int index;
-        public CaldaNia.ToggleType toggleType;
+        public ToggleType toggleType;
         public Graphic highLight;
         public string ClickAudioKey;
         public Action<AToggle> Onclick;

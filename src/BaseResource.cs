@@ -211,12 +211,12 @@ namespace CaldaNia
             inAnimation.animationType = DOTweenAnimationType.Move;
             inAnimation.endValueV3 = new Vector3(0, 1500, 0);
             inAnimation.duration = 0.2f;
-            inAnimation.easeType = DG.Tweening.Ease.Linear;
+            inAnimation.easeType = Ease.Linear;
 
             outAnimation.animationType = DOTweenAnimationType.Move;
             outAnimation.endValueV3 = new Vector3(0, -1500, 0);
             outAnimation.duration = 0.2f;
-            outAnimation.easeType = DG.Tweening.Ease.Linear;
+            outAnimation.easeType = Ease.Linear;
 
             // Both tweens drive the inner MainWindow rect rather than their own holder objects.
             // Both are relative moves: MainWindow eases in from 1500 units above to wherever it
@@ -228,7 +228,7 @@ namespace CaldaNia
             outAnimation.isValid = inAnimation.isValid = true;
             outAnimation.target = inAnimation.target = mainRect;
             outAnimation.targetGO = inAnimation.targetGO = mainWindow;
-            inAnimation.targetType = outAnimation.targetType = DG.Tweening.Core.TargetType.RectTransform;
+            inAnimation.targetType = outAnimation.targetType = TargetType.RectTransform;
             // Tweens are neither played nor killed automatically, so the caller decides when to
             // start them and can replay them on every show.
             inAnimation.autoKill = outAnimation.autoKill = false;

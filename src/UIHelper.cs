@@ -413,7 +413,7 @@ namespace CaldaNia
             {
                 return GetLifeSkillName(key);
             }
-            return ("资源");
+            return "资源";
         }
 
         #endregion

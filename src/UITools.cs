@@ -33,7 +33,7 @@ namespace CaldaNia
         {
             if (i == null)
             {
-                CaldaNia.MyTools.Log("null " + typeof(T).ToString());
+                Log("null " + typeof(T).ToString());
                 return;
             }
             Log(i.ToString());
@@ -46,7 +46,7 @@ namespace CaldaNia
         {
             if (i == null)
             {
-                CaldaNia.MyTools.Log("null " + typeof(Dictionary<X, Y>).ToString());
+                Log("null " + typeof(Dictionary<X, Y>).ToString());
 
             }
             else
@@ -65,7 +65,7 @@ namespace CaldaNia
             if (i == null)
             {
                 // The null message names the element type, not the array type.
-                CaldaNia.MyTools.Log("null " + typeof(T).ToString());
+                Log("null " + typeof(T).ToString());
 
             }
             else
@@ -80,7 +80,7 @@ namespace CaldaNia
         {
             if (i == null)
             {
-                CaldaNia.MyTools.Log("null " + typeof(T).ToString());
+                Log("null " + typeof(T).ToString());
 
             }
             else
@@ -204,7 +204,7 @@ namespace CaldaNia
             {
                 if (tran.name == childName)
                 {
-                    return (tran as T);
+                    return tran as T;
                 }
             }
             return null;
@@ -223,8 +223,7 @@ namespace CaldaNia
 
             Transform[] objs = obj.GetComponentsInChildren<Transform>();
             ArrayList res = new ArrayList();
-            int n = objs.Length;
-            Log(n.ToString());
+            Log(objs.Length.ToString());
             foreach (var tran in objs)
             {
                 if (tran.name == childName)
@@ -252,7 +251,7 @@ namespace CaldaNia
             Log(string.Format("AllChildren of {0}", obj));
             var objs = GetAllChildren(obj);
             ushort i = 0;
-            Log(string.Format("Obj-itr:  name  -  self   -  gameObject"));
+            Log("Obj-itr:  name  -  self   -  gameObject");
             foreach (var tran in objs)
             {
                 Log(string.Format("Obj-{0}:{1}-{2}-{3}",i, tran.name, tran, tran.gameObject));
@@ -367,7 +366,7 @@ namespace CaldaNia
         /// </summary>
         public static T CopyComponentToObj<T>(T original, GameObject destination) where T : Component// killer function
         {
-            System.Type type = original.GetType();
+            Type type = original.GetType();
             var dst = destination.GetComponent(type) as T;
             if (!dst)
             {
@@ -399,7 +398,7 @@ namespace CaldaNia
         /// </summary>
         public static T CopyComponent<T>(T original, ref T dst) where T : Component// killer function
         {
-            System.Type type = original.GetType();
+            Type type = original.GetType();
             var fields = type.GetFields();
             foreach (var field in fields)
             {
@@ -430,7 +429,7 @@ namespace CaldaNia
 
         public static void QuickSort<T>(ref T[] container, Func<T, T, bool> compare)
         {
-            System.Collections.Generic.Stack<int> stack = new System.Collections.Generic.Stack<int>(); //stack for all 划分的区间的左右标
+            Stack<int> stack = new Stack<int>(); //stack for all 划分的区间的左右标
             int left = 0;// 0~container.Length-1
             int right = container.Length - 1;
 
@@ -502,7 +501,7 @@ namespace CaldaNia
         {
             data_ = new Dictionary<K, D>();
         }
-        public System.Collections.Generic.Dictionary<K, D>.KeyCollection Keys => data_.Keys;
+        public Dictionary<K, D>.KeyCollection Keys => data_.Keys;
         public void Clear()
         {
             data_.Clear();
