@@ -238,21 +238,21 @@ namespace CaldaNia
         {
             switch (item.ItemType)
             {
-                case 0: return Config.Weapon.Instance[item.TemplateId].ResourceType;
-                case 1: return Config.Armor.Instance[item.TemplateId].ResourceType;
-                case 2: return Config.Accessory.Instance[item.TemplateId].ResourceType;
-                case 3: return Config.Clothing.Instance[item.TemplateId].ResourceType;
-                case 4: return Config.Carrier.Instance[item.TemplateId].ResourceType;
+                case ItemType.Weapon: return Config.Weapon.Instance[item.TemplateId].ResourceType;
+                case ItemType.Armor: return Config.Armor.Instance[item.TemplateId].ResourceType;
+                case ItemType.Accessory: return Config.Accessory.Instance[item.TemplateId].ResourceType;
+                case ItemType.Clothing: return Config.Clothing.Instance[item.TemplateId].ResourceType;
+                case ItemType.Carrier: return Config.Carrier.Instance[item.TemplateId].ResourceType;
                 // Materials answer with their required life-skill type, not a resource type. That
                 // is why the material rows use life-skill ids as y.
-                case 5: return Config.Material.Instance[item.TemplateId].RequiredLifeSkillType;
-                case 6: return Config.CraftTool.Instance[item.TemplateId].ResourceType;
-                case 7: return Config.Food.Instance[item.TemplateId].ResourceType;
-                case 8: return Config.Medicine.Instance[item.TemplateId].ResourceType;
-                case 9: return Config.TeaWine.Instance[item.TemplateId].ResourceType;
-                case 10: return Config.SkillBook.Instance[item.TemplateId].ResourceType;
-                case 11: return Config.Cricket.Instance[item.TemplateId].ResourceType;
-                case 12: return Config.Misc.Instance[item.TemplateId].ResourceType;
+                case ItemType.Material: return Config.Material.Instance[item.TemplateId].RequiredLifeSkillType;
+                case ItemType.CraftTool: return Config.CraftTool.Instance[item.TemplateId].ResourceType;
+                case ItemType.Food: return Config.Food.Instance[item.TemplateId].ResourceType;
+                case ItemType.Medicine: return Config.Medicine.Instance[item.TemplateId].ResourceType;
+                case ItemType.TeaWine: return Config.TeaWine.Instance[item.TemplateId].ResourceType;
+                case ItemType.SkillBook: return Config.SkillBook.Instance[item.TemplateId].ResourceType;
+                case ItemType.Cricket: return Config.Cricket.Instance[item.TemplateId].ResourceType;
+                case ItemType.Misc: return Config.Misc.Instance[item.TemplateId].ResourceType;
                 // Any item type outside 0–12 throws.
                 default: throw new Exception("error itemType");
             }
